@@ -1,0 +1,6 @@
+namespace DataSpot.Controls
+{
+    public enum StatusImage {
+        None = 0, Warning = 1, Error = 2
+    }
+}

@@ -1,0 +1,8 @@
+namespace DataSpot.Data.Entities
+{
+    public class Routine
+    {
+        public string Name { get; set; }
+        public string Schema { get; set; }
+    }
+}
