@@ -76,7 +76,7 @@ namespace DataSpot.Data
             {
                 // Windows authentication ignores UserName and Password; every other type sends
                 // them.
-                case AuthenticationType.Windows:
+                case AuthenticationType.Integrated:
                     sb.IntegratedSecurity = true;
                     break;
                 default:

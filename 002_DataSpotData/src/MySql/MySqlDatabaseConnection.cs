@@ -24,7 +24,7 @@ namespace DataSpot.Data.MySql
 		// override the base abstract method used to obtain interface to database schema info
 		protected override IDatabaseSchemaProxy GetSchemaProxy()
 		{
-			return new Sql92SchemaProxy(this);
+			return new MySqlSchemaProxy(this);
 		}
 
 		// override the base abstract method to execute SQL commands

@@ -13,9 +13,9 @@ namespace DataSpot.Data.Sql92
     {
         private const string ColumnSelectList = "SELECT table_schema, table_name, column_name, data_type, character_maximum_length, is_nullable, column_default";
 
-        private Dictionary<string, string> _primaryKeys = new Dictionary<string, string>();
-        private Dictionary<string, List<TableForeignKey>> _tableFKColumnsCache = new Dictionary<string, List<TableForeignKey>>();
-        private Dictionary<string, List<TableForeignKey>> _tableRefsCache = new Dictionary<string, List<TableForeignKey>>();
+        protected Dictionary<string, string> _primaryKeys = new Dictionary<string, string>();
+        protected Dictionary<string, List<TableForeignKey>> _tableFKColumnsCache = new Dictionary<string, List<TableForeignKey>>();
+        protected Dictionary<string, List<TableForeignKey>> _tableRefsCache = new Dictionary<string, List<TableForeignKey>>();
         
         public Sql92SchemaProxy(DatabaseConnection connection)
         {
@@ -42,7 +42,7 @@ namespace DataSpot.Data.Sql92
 				DataType = row.Field<string>("data_type"),
 				DefaultValue = row.Field<string>("column_default"),
 				IsNullable = row.Field<string>("is_nullable").ToUpper() == "YES", 
-				Size = row.Field<int?>("character_maximum_length"),
+				Size = row.IsNull("character_maximum_length") ? (int?)null : (int)Math.Min(Convert.ToInt64(row["character_maximum_length"]), int.MaxValue),
 				TableSchema = row.Field<string>("table_schema"),
 				TableName = row.Field<string>("table_name"), 
 				IsPrimaryKey = isPrimaryKey, 
@@ -137,7 +137,7 @@ namespace DataSpot.Data.Sql92
 			return GetTableRecord(tableName, colName, primaryKey);
 		}
 
-		public List<ColumnValue> GetTableRecord(string tableName, string columnName, string columnValue) 
+		public virtual List<ColumnValue> GetTableRecord(string tableName, string columnName, string columnValue) 
 		{
 			List<ColumnValue> result = new List<ColumnValue>();
 			string sql = "select top 1 * from " + tableName + " where " + columnName + " = @columnValue";
@@ -215,7 +215,7 @@ namespace DataSpot.Data.Sql92
             return _primaryKeys[tableName];
         }
 
-        public List<TableForeignKey> GetTableForeignKeyColumns(string tableName)
+        public virtual List<TableForeignKey> GetTableForeignKeyColumns(string tableName)
         {
             if (!_tableFKColumnsCache.ContainsKey(tableName))
             {
@@ -250,7 +250,7 @@ namespace DataSpot.Data.Sql92
             return _tableFKColumnsCache[tableName];
         }
 
-        public List<TableForeignKey> GetTableReferences(string tableName)
+        public virtual List<TableForeignKey> GetTableReferences(string tableName)
         {
             if (!_tableRefsCache.ContainsKey(tableName))
             {
