@@ -72,12 +72,12 @@ namespace DataSpot.Controls
                 ShowStatus("Retrieving data...");
                 try
                 {
-                    var procs = Connection.SchemaProxy.GetStoredProcs(txtFilter.Text, StartsWith);
+                    var procs = GetRoutines(txtFilter.Text, StartsWith);
                     gvwSprocs.DataSource = procs;
-                    RowStatusMessage = procs.Count + " procs";
+                    RowStatusMessage = procs.Count + CountSuffix;
                     ShowStatus("Ready");
                 }
-                catch (SqlException ex)
+                catch (Exception ex)
                 {
                     ShowError(ex.Message);
                     MessageBox.Show(this, ex.Message, "SQL Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -87,6 +87,26 @@ namespace DataSpot.Controls
                     Cursor.Current = Cursors.Default;
                 }
             }
+        }
+
+        protected virtual List<Routine> GetRoutines(string filter, bool startsWith)
+        {
+            return Connection.SchemaProxy.GetStoredProcs(filter, startsWith);
+        }
+
+        protected virtual void NavigateToSource(string name)
+        {
+            Browser.NavigateToSprocSource(name);
+        }
+
+        protected virtual void NavigateToExecute(string name)
+        {
+            Browser.NavigateToSprocExecute(name);
+        }
+
+        protected virtual string CountSuffix
+        {
+            get { return " procs"; }
         }
 
         private void txtFilter_TextChanged(object sender, EventArgs e)
@@ -153,7 +173,7 @@ namespace DataSpot.Controls
         private void GotoSprocSourceView(int row)
         {
             string prodName = GetSprocName(row);
-            Browser.NavigateToSprocSource(prodName);
+            NavigateToSource(prodName);
         }
 
         private string GetSprocName(int row)
@@ -194,7 +214,7 @@ namespace DataSpot.Controls
             {
                 int row = gvwSprocs.SelectedRow;
                 string procName = GetSprocName(row);
-                Browser.NavigateToSprocExecute(procName);
+                NavigateToExecute(procName);
             }
         }
 

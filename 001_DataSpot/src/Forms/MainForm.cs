@@ -272,6 +272,20 @@ namespace DataSpot.Forms
       }
     }
 
+    private void miCloseOtherTabs_Click(object sender, EventArgs e)
+    {
+      TabPage current = TabBrowsers.SelectedTab;
+      for (int i = TabBrowsers.TabPages.Count - 1; i >= 0; i--)
+      {
+        TabPage tp = TabBrowsers.TabPages[i];
+        if (tp != current)
+        {
+          TabBrowsers.TabPages.Remove(tp);
+          tp.Dispose();
+        }
+      }
+    }
+
     private void miPreferences_Click(object sender, EventArgs e)
     {
       using (OptionsDialog dlg = new OptionsDialog())
@@ -429,7 +443,7 @@ namespace DataSpot.Forms
       // callers catch.
       request.Timeout = timeout;
       VersionInfo version = new VersionInfo();
-      version.InstalledVersion = AboutBox.AssemblyVersion;
+      version.InstalledVersion = AboutDialog.AssemblyVersion;
       using (WebResponse resp = request.GetResponse())
       {
         XmlReader reader = XmlReader.Create(resp.GetResponseStream());

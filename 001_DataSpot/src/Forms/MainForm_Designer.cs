@@ -89,6 +89,7 @@ namespace DataSpot.Forms {
             // 
             // tabBrowsers
             // 
+            this.tabBrowsers.ContextMenuStrip = this.cmsTabs;
             this.tabBrowsers.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tabBrowsers.Location = new System.Drawing.Point(0, 0);
             this.tabBrowsers.Name = "tabBrowsers";
@@ -112,6 +113,7 @@ namespace DataSpot.Forms {
             this.miNewTab.Name = "miNewTab";
             this.miNewTab.Size = new System.Drawing.Size(139, 22);
             this.miNewTab.Text = "New Tab";
+            this.miNewTab.Click += new System.EventHandler(this.miFileNewTab_Click);
             // 
             // toolStripSeparator2
             // 
@@ -123,12 +125,14 @@ namespace DataSpot.Forms {
             this.miCloseTab.Name = "miCloseTab";
             this.miCloseTab.Size = new System.Drawing.Size(139, 22);
             this.miCloseTab.Text = "Close Tab";
+            this.miCloseTab.Click += new System.EventHandler(this.miFileCloseTab_Click);
             // 
             // miCloseOtherTabs
             // 
             this.miCloseOtherTabs.Name = "miCloseOtherTabs";
             this.miCloseOtherTabs.Size = new System.Drawing.Size(139, 22);
             this.miCloseOtherTabs.Text = "Close Other Tabs";
+            this.miCloseOtherTabs.Click += new System.EventHandler(this.miCloseOtherTabs_Click);
             // 
             // menuStrip1
             // 
@@ -392,7 +396,7 @@ namespace DataSpot.Forms {
         #endregion
         private System.Windows.Forms.ToolStripContainer toolStripContainer1;
         /// <summary>
-        /// Built and filled here but never attached to tabBrowsers in this method.
+        /// Built and filled here and attached to tabBrowsers as its context menu.
         /// </summary>
         private System.Windows.Forms.ContextMenuStrip cmsTabs;
         private System.Windows.Forms.ToolStripMenuItem miCloseTab;

@@ -306,7 +306,7 @@ namespace DataSpot.Data.Test
         /// </summary>
         /// <param name="filter">Filter string.</param>
         /// <param name="nameStartsWithFilter">Determine whether the names are required to begin with the filter.</param>
-        /// <returns>List of table names matching the filter criteria.</returns>
+        /// <returns>List of stored procs matching the filter criteria; always empty here.</returns>
         public List<Routine> GetStoredProcs(string filter, bool nameStartsWithFilter)
         {
             // The test data has no routines, so list lookups return empty lists.
@@ -348,10 +348,10 @@ namespace DataSpot.Data.Test
         /// Search stored procs for objects containing the specified value.
         /// </summary>
         /// <param name="search">Search value.</param>
-        /// <returns>List of stored procs containing the search string.</returns>
+        /// <returns>List of stored procs containing the search string; always empty here.</returns>
         public List<Routine> SearchStoredProcs(string search)
         {
-        	throw new NotImplementedException();
+            return new List<Routine>();
         }
         #endregion //StoredProcs
         
@@ -361,7 +361,7 @@ namespace DataSpot.Data.Test
         /// </summary>
         /// <param name="filter">Filter string.</param>
         /// <param name="nameStartsWithFilter">Determine whether the names are required to begin with the filter.</param>
-        /// <returns>List of table names matching the filter criteria.</returns>
+        /// <returns>List of functions matching the filter criteria; always empty here.</returns>
         public List<Routine> GetFunctions(string filter, bool nameStartsWithFilter)
         {
             return new List<Routine>();
@@ -402,10 +402,10 @@ namespace DataSpot.Data.Test
         /// Search functions for objects containing the specified value.
         /// </summary>
         /// <param name="search">Search value.</param>
-        /// <returns>List of functions containing the search string.</returns>
+        /// <returns>List of functions containing the search string; always empty here.</returns>
         public List<Routine> SearchFunctions(string search)
         {
-        	throw new NotImplementedException();
+            return new List<Routine>();
         }
         #endregion //Functions
         

@@ -1,0 +1,110 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DataSpot.Controls
+{
+    /// <summary>
+    /// Shows the definition of one stored procedure, read only.
+    /// </summary>
+    public class SprocSourceView : BrowserViewControl
+    {
+        public const string ViewName = "nodeSprocView";
+
+        public SprocSourceView(BrowserControl parent)
+            : base(parent)
+        {
+            InitializeComponent();
+        }
+
+        public string SprocName { get; set; }
+
+        public override string Title
+        {
+            get { return "Stored Procedure: " + SprocName; }
+        }
+
+        public override void RefreshView()
+        {
+            Cursor.Current = Cursors.WaitCursor;
+            ShowStatus("Retrieving data...");
+            try
+            {
+                txtSource.Text = GetDefinition(SprocName);
+                ShowStatus("Ready");
+            }
+            catch (Exception ex)
+            {
+                ShowError(ex.Message);
+                MessageBox.Show(this, ex.Message, "SQL Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                Cursor.Current = Cursors.Default;
+            }
+        }
+
+        protected virtual string GetDefinition(string name)
+        {
+            return Connection.SchemaProxy.GetStoredProcDefinition(name);
+        }
+
+        protected virtual void NavigateToExecute(string name)
+        {
+            Browser.NavigateToSprocExecute(name);
+        }
+
+        private void btnExecute_Click(object sender, EventArgs e)
+        {
+            NavigateToExecute(SprocName);
+        }
+
+        private IContainer components = null;
+        private Button btnExecute;
+        private TextBox txtSource;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            btnExecute = new Button();
+            txtSource = new TextBox();
+            SuspendLayout();
+            // btnExecute
+            btnExecute.Location = new Point(3, 3);
+            btnExecute.Name = "btnExecute";
+            btnExecute.Size = new Size(75, 23);
+            btnExecute.TabIndex = 1;
+            btnExecute.Text = "Execute";
+            btnExecute.UseVisualStyleBackColor = true;
+            btnExecute.Click += new EventHandler(btnExecute_Click);
+            // txtSource
+            txtSource.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            txtSource.Location = new Point(3, 32);
+            txtSource.Multiline = true;
+            txtSource.Name = "txtSource";
+            txtSource.ReadOnly = true;
+            txtSource.ScrollBars = ScrollBars.Both;
+            txtSource.Size = new Size(423, 209);
+            txtSource.TabIndex = 2;
+            txtSource.WordWrap = false;
+            // SprocSourceView
+            AutoScaleDimensions = new SizeF(6F, 13F);
+            AutoScaleMode = AutoScaleMode.Font;
+            Controls.Add(txtSource);
+            Controls.Add(btnExecute);
+            Name = "SprocSourceView";
+            Size = new Size(429, 244);
+            ResumeLayout(false);
+            PerformLayout();
+        }
+    }
+}
