@@ -80,6 +80,11 @@ namespace DataSpot.Tests.Window
             Gui.Find<Button>(browser.CurrentView, "btnExecute").PerformClick();
             Assert.Equal(new[] { "Ann", "Bob", "Cy" }, Cells(browser.CurrentView, "gvwResults", 0));
             Assert.Equal("3 rows", browser.CurrentView.RowStatusMessage);
+            // An UPDATE returns no table: no rows.
+            ((SqlEditorView)browser.CurrentView).SQLText = "UPDATE customer SET name = name WHERE id = 0";
+            Gui.Find<Button>(browser.CurrentView, "btnExecute").PerformClick();
+            Assert.Empty(Gui.Find<DataGridView>(browser.CurrentView, "gvwResults").Rows);
+            Assert.Equal("0 rows", browser.CurrentView.RowStatusMessage);
         }
 
         [Fact]

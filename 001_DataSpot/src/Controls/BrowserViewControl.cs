@@ -1,3 +1,5 @@
+using System;
+using System.Data;
 using System.Windows.Forms;
 using DataSpot.Data;
 
@@ -50,6 +52,27 @@ namespace DataSpot.Controls
         public void ShowError(string message)
         {
             ShowStatus(message, StatusImage.Error);
+        }
+
+        /// <summary>
+        /// A query that failed, whatever the vendor threw: its message in the status and in a
+        /// message box, and the program goes on.
+        /// </summary>
+        protected void ShowQueryError(Exception ex)
+        {
+            ShowError(ex.Message);
+            MessageBox.Show(this, ex.Message, "SQL Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        /// <summary>
+        /// Shows the first table of a query's result and its row count; a result with no table,
+        /// such as an UPDATE's, shows no rows.
+        /// </summary>
+        protected void ShowResult(DataGridView grid, DataSet result)
+        {
+            DataTable table = result.Tables.Count > 0 ? result.Tables[0] : null;
+            grid.DataSource = table;
+            RowStatusMessage = (table != null ? table.Rows.Count : 0) + " rows";
         }
 
         private void ShowStatus(string message, StatusImage image)

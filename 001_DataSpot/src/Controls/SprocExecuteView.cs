@@ -46,8 +46,7 @@ namespace DataSpot.Controls
             }
             catch (Exception ex)
             {
-                ShowError(ex.Message);
-                MessageBox.Show(this, ex.Message, "SQL Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ShowQueryError(ex);
             }
             finally
             {
@@ -71,15 +70,12 @@ namespace DataSpot.Controls
             ShowStatus("Retrieving data...");
             try
             {
-                DataTable table = Execute(SprocName, txtParameters.Text).Tables[0];
-                gvwResults.DataSource = table;
-                RowStatusMessage = table.Rows.Count + " rows";
+                ShowResult(gvwResults, Execute(SprocName, txtParameters.Text));
                 ShowStatus("Ready");
             }
             catch (Exception ex)
             {
-                ShowError(ex.Message);
-                MessageBox.Show(this, ex.Message, "SQL Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ShowQueryError(ex);
             }
             finally
             {

@@ -41,25 +41,12 @@ namespace DataSpot.Controls
             ShowStatus("Retrieving data...");
             try
             {
-                DataSet ds = Connection.GetDataSet(SQLText);
-
-                // A statement that returns no result set, such as an UPDATE, gives no table.
-                if (ds.Tables.Count > 0)
-                {
-                    gvwResults.DataSource = ds.Tables[0];
-                    RowStatusMessage = ds.Tables[0].Rows.Count + " rows";
-                }
-                else
-                {
-                    gvwResults.DataSource = null;
-                    RowStatusMessage = "0 rows";
-                }
+                ShowResult(gvwResults, Connection.GetDataSet(SQLText));
                 ShowStatus("Ready");
             }
             catch (Exception ex)
             {
-                ShowError(ex.Message);
-                MessageBox.Show(this, ex.Message, "SQL Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ShowQueryError(ex);
             }
             finally
             {

@@ -36,8 +36,7 @@ namespace DataSpot.Controls
             }
             catch (Exception ex)
             {
-                ShowError(ex.Message);
-                MessageBox.Show(this, ex.Message, "SQL Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ShowQueryError(ex);
             }
             finally
             {

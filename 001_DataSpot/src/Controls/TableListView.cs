@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using DataSpot.Data;
 using DataSpot.Data.Util;
 
 namespace DataSpot.Controls
@@ -61,8 +62,7 @@ namespace DataSpot.Controls
                 }
                 catch (Exception ex)
                 {
-                    ShowError(ex.Message);
-                    MessageBox.Show(this, ex.Message, "SQL Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    ShowQueryError(ex);
                 }
                 finally
                 {
@@ -169,37 +169,39 @@ namespace DataSpot.Controls
 
         private void miScriptSelect_Click(object sender, EventArgs e)
         {
-            if (gvwTables.SelectedCells.Count > 0)
-            {
-                string table = GetTableName(gvwTables.SelectedRow);
-                Browser.NavigateToSqlEditor(SqlQueryBuilder.GetTableSelect(table, Connection));
-            }
+            ScriptSelectedTable(SqlQueryBuilder.GetTableSelect);
         }
 
         private void miScriptInsert_Click(object sender, EventArgs e)
         {
-            if (gvwTables.SelectedCells.Count > 0)
-            {
-                string table = GetTableName(gvwTables.SelectedRow);
-                Browser.NavigateToSqlEditor(SqlQueryBuilder.GetTableInsert(table, Connection));
-            }
+            ScriptSelectedTable(SqlQueryBuilder.GetTableInsert);
         }
 
         private void miScriptUpdate_Click(object sender, EventArgs e)
         {
-            if (gvwTables.SelectedCells.Count > 0)
-            {
-                string table = GetTableName(gvwTables.SelectedRow);
-                Browser.NavigateToSqlEditor(SqlQueryBuilder.GetTableUpdate(table, Connection));
-            }
+            ScriptSelectedTable(SqlQueryBuilder.GetTableUpdate);
         }
 
         private void miScriptDelete_Click(object sender, EventArgs e)
         {
+            ScriptSelectedTable(SqlQueryBuilder.GetTableDelete);
+        }
+
+        /// <summary>
+        /// Opens the SQL editor with the script that builder writes for the selected table.
+        /// </summary>
+        private void ScriptSelectedTable(Func<string, DatabaseConnection, string> builder)
+        {
             if (gvwTables.SelectedCells.Count > 0)
             {
-                string table = GetTableName(gvwTables.SelectedRow);
-                Browser.NavigateToSqlEditor(SqlQueryBuilder.GetTableDelete(table, Connection));
+                try
+                {
+                    Browser.NavigateToSqlEditor(builder(GetTableName(gvwTables.SelectedRow), Connection));
+                }
+                catch (Exception ex)
+                {
+                    ShowQueryError(ex);
+                }
             }
         }
 

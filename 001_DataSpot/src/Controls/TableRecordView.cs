@@ -58,12 +58,6 @@ namespace DataSpot.Controls
             }
         }
 
-        private void ShowQueryError(Exception ex)
-        {
-            ShowError(ex.Message);
-            MessageBox.Show(this, ex.Message, "SQL Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-        }
-
         private void cboReferences_SelectedIndexChanged(object sender, EventArgs e)
         {
             // The first item is the prompt string.

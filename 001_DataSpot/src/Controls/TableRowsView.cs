@@ -87,12 +87,6 @@ namespace DataSpot.Controls
             }
         }
 
-        private void ShowQueryError(Exception ex)
-        {
-            ShowError(ex.Message);
-            MessageBox.Show(this, ex.Message, "SQL Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-        }
-
         private void btnAddFilter_Click(object sender, EventArgs e)
         {
             if (cboColumn.SelectedItem == null)
