@@ -12,6 +12,8 @@ namespace DataSpot.Controls
     public abstract class BrowserViewControl : UserControl
     {
         private string _rowStatusMessage = "";
+        private Timer _filterTimer;
+        private string _filterValue = "";
 
         public BrowserViewControl(BrowserControl browser)
         {
@@ -73,6 +75,33 @@ namespace DataSpot.Controls
             DataTable table = result.Tables.Count > 0 ? result.Tables[0] : null;
             grid.DataSource = table;
             RowStatusMessage = (table != null ? table.Rows.Count : 0) + " rows";
+        }
+
+        /// <summary>
+        /// Calls bind once the box's text has stayed the same over one 250 ms tick, so that a
+        /// filter queries after typing pauses, not on every keystroke, as SProcListView's does.
+        /// </summary>
+        protected void BindWhenTypingPauses(TextBox box, Action bind)
+        {
+            if (_filterTimer == null)
+            {
+                _filterTimer = new Timer();
+                _filterTimer.Interval = 250;
+                _filterTimer.Tick += delegate
+                {
+                    if (_filterValue != box.Text)
+                    {
+                        _filterValue = box.Text;
+                    }
+                    else
+                    {
+                        _filterTimer.Stop();
+                        bind();
+                    }
+                };
+            }
+
+            _filterTimer.Start();
         }
 
         private void ShowStatus(string message, StatusImage image)

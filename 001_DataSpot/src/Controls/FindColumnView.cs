@@ -11,8 +11,6 @@ namespace DataSpot.Controls
     public class FindColumnView : BrowserViewControl
     {
         public const string ViewName = "nodeTableFindColumn";
-        private string _filterValue = "";
-        private Timer _filterTimer;
 
         public FindColumnView(BrowserControl parent)
             : base(parent)
@@ -57,31 +55,7 @@ namespace DataSpot.Controls
 
         private void txtFilter_TextChanged(object sender, EventArgs e)
         {
-            // The timer is created on first use and reused. Each keystroke only makes sure it is
-            // running.
-            if (_filterTimer == null)
-            {
-                _filterTimer = new Timer();
-                _filterTimer.Interval = 250;
-                _filterTimer.Tick += new EventHandler(filterTimer_Tick);
-            }
-
-            _filterTimer.Start();
-        }
-
-        private void filterTimer_Tick(object sender, EventArgs e)
-        {
-            // The grid is bound only when the text is the same on two consecutive ticks, so a
-            // query runs after typing pauses, not on every keystroke.
-            if (_filterValue != txtFilter.Text)
-            {
-                _filterValue = txtFilter.Text;
-            }
-            else
-            {
-                _filterTimer.Stop();
-                BindGrid();
-            }
+            BindWhenTypingPauses(txtFilter, BindGrid);
         }
 
         private void cbStartsWith_CheckedChanged(object sender, EventArgs e)

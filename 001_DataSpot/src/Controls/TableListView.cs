@@ -14,8 +14,6 @@ namespace DataSpot.Controls
     public class TableListView : BrowserViewControl
     {
         public const string ViewName = "nodeTableList";
-        private string _filterValue = "";
-        private Timer _filterTimer;
         private bool _showAll;
 
         public TableListView(BrowserControl parent)
@@ -73,31 +71,7 @@ namespace DataSpot.Controls
 
         private void txtFilter_TextChanged(object sender, EventArgs e)
         {
-            // The timer is created on first use and reused. Each keystroke only makes sure it is
-            // running.
-            if (_filterTimer == null)
-            {
-                _filterTimer = new Timer();
-                _filterTimer.Interval = 250;
-                _filterTimer.Tick += new EventHandler(filterTimer_Tick);
-            }
-
-            _filterTimer.Start();
-        }
-
-        private void filterTimer_Tick(object sender, EventArgs e)
-        {
-            // The grid is bound only when the text is the same on two consecutive ticks, so a
-            // query runs after typing pauses, not on every keystroke.
-            if (_filterValue != txtFilter.Text)
-            {
-                _filterValue = txtFilter.Text;
-            }
-            else
-            {
-                _filterTimer.Stop();
-                BindGrid();
-            }
+            BindWhenTypingPauses(txtFilter, BindGrid);
         }
 
         private void btnShowAll_Click(object sender, EventArgs e)
