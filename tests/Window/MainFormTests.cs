@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Drawing;
 using System.Linq;
@@ -51,17 +52,28 @@ namespace DataSpot.Tests.Window
         public void AddEditDeleteExportImportConnections()
         {
             var main = Start();
-            // The name is the connection's key: OK with an empty one is refused with a message.
-            using (var empty = new ConnectionDialog())
+            // The name is the connection's key: OK with an empty one is refused with a message, and
+            // the dialog stays open with what was typed.
+            var captions = Gui.Dialogs(() => main.AddConnection(), dlg =>
             {
-                Assert.Equal(new[] { "Connection" }, Gui.Dialogs(() => Gui.Call(empty, "btnOK_Click", null, EventArgs.Empty)));
-                Assert.Equal(DialogResult.None, empty.DialogResult);
-            }
-            Gui.Dialogs(() => main.AddConnection(), dlg =>
-            {
-                ((ConnectionDialog)dlg).ConnectionSettings = Gui.TestVendor("first");
-                dlg.DialogResult = DialogResult.OK;
+                var adding = dlg as ConnectionDialog;
+                if (adding == null)
+                {
+                    dlg.DialogResult = DialogResult.OK;
+                    return;
+                }
+                adding.ConnectionSettings = Gui.TestVendor("");
+                adding.BeginInvoke((Action)delegate
+                {
+                    adding.AcceptButton.PerformClick();
+                    Gui.Find<TextBox>(adding, "txtName").Text = "first";
+                    // On a timer, so that the dialog's own loop first has its turn to close.
+                    var later = new Timer { Interval = 100 };
+                    later.Tick += delegate { later.Dispose(); adding.AcceptButton.PerformClick(); };
+                    later.Start();
+                });
             });
+            Assert.Equal(new[] { "Add Connection", "Connection" }, captions);
             Assert.Equal(DataSpot.Data.DatabaseVendor.Test, ConnectionManager.Connections["first"].Vendor);
 
             Gui.Dialogs(() => Gui.Call(main, "miConnectionEditItem_Click", new ToolStripMenuItem("first"), EventArgs.Empty), dlg =>
@@ -144,6 +156,20 @@ namespace DataSpot.Tests.Window
             grid.DataSource = null;
             Click(main.MainMenuStrip, "miViewRefresh");
             Assert.Equal(3, grid.Rows.Count);
+
+            // A click on a tree node opens its view once, also when the node is already selected.
+            var tree = Gui.Find<TreeView>(browser, "tvNav");
+            var tables = tree.Nodes["nodeTableList"];
+            var click = new MouseEventArgs(MouseButtons.Left, 1, tables.Bounds.X + 2, tables.Bounds.Y + 2, 0);
+            for (int i = 0; i < 2; i++)
+            {
+                Gui.Call(tree, "OnMouseDown", click);
+                Gui.Call(tree, "OnMouseUp", click);
+                Assert.IsType<TableListView>(browser.CurrentView);
+            }
+            Click(main.MainMenuStrip, "miViewBack");
+            Click(main.MainMenuStrip, "miViewBack");
+            Assert.Same(columns, browser.CurrentView);
             main.Close();
         }
 
@@ -160,10 +186,31 @@ namespace DataSpot.Tests.Window
         }
 
         [Fact]
-        public void HelpPageSitsBesideProgram()
+        public void HelpContentsHandsHelpPageToDesktop()
         {
-            string folder = Path.GetDirectoryName(new Uri(typeof(MainForm).Assembly.CodeBase).LocalPath);
-            Assert.Contains("<h1>DataSpot</h1>", File.ReadAllText(Path.Combine(folder, "DataSpotHelp.htm")));
+            // A stand-in xdg-open, first on PATH, records what it is handed.
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            string opened = Path.Combine(folder, "opened");
+            File.WriteAllText(Path.Combine(folder, "xdg-open"), "#!/bin/sh\necho \"$@\" > " + opened + ".part && mv " + opened + ".part " + opened + "\n");
+            Process.Start("chmod", "+x " + Path.Combine(folder, "xdg-open")).WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", folder + ":" + path);
+            try
+            {
+                var main = Start();
+                Click(main.MainMenuStrip, "miHelpContents");
+                main.Close();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+            for (int i = 0; i < 100 && !File.Exists(opened); i++)
+                System.Threading.Thread.Sleep(50);
+            Assert.Equal("DataSpotHelp.htm", File.ReadAllText(opened).Trim());
+            string program = Path.GetDirectoryName(new Uri(typeof(MainForm).Assembly.CodeBase).LocalPath);
+            Assert.Contains("<h1>DataSpot</h1>", File.ReadAllText(Path.Combine(program, "DataSpotHelp.htm")));
         }
     }
 }

@@ -84,7 +84,16 @@ namespace DataSpot.Controls
 
         private void tvNav_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            NavigateTo(e.Node.Name);
+            // A mouse click opens its view in NodeMouseClick, so that it opens once.
+            if (e.Action != TreeViewAction.ByMouse)
+                NavigateTo(e.Node.Name);
+        }
+
+        private void tvNav_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            // Unlike AfterSelect, this also fires for the node that is already selected.
+            if (e.Button == MouseButtons.Left && tvNav.HitTest(e.Location).Location != TreeViewHitTestLocations.PlusMinus)
+                NavigateTo(e.Node.Name);
         }
 
         public void NavigateTo(string viewName, params object[] props)
@@ -237,6 +246,7 @@ namespace DataSpot.Controls
             tvNav.Name = "tvNav";
             tvNav.Nodes.AddRange(new TreeNode[] { nodeTableList, nodeSprocList, nodeFnList, nodeSQL });
             tvNav.AfterSelect += new TreeViewEventHandler(tvNav_AfterSelect);
+            tvNav.NodeMouseClick += new TreeNodeMouseClickEventHandler(tvNav_NodeMouseClick);
             // pnlView
             pnlView.Dock = DockStyle.Fill;
             pnlView.Name = "pnlView";

@@ -49,18 +49,7 @@ namespace DataSpot.Controls
             return Connection.SchemaProxy.GetStoredProcDefinition(name);
         }
 
-        protected virtual void NavigateToExecute(string name)
-        {
-            Browser.NavigateToSprocExecute(name);
-        }
-
-        private void btnExecute_Click(object sender, EventArgs e)
-        {
-            NavigateToExecute(SprocName);
-        }
-
         private IContainer components = null;
-        private Button btnExecute;
         private TextBox txtSource;
 
         protected override void Dispose(bool disposing)
@@ -74,32 +63,22 @@ namespace DataSpot.Controls
 
         private void InitializeComponent()
         {
-            btnExecute = new Button();
             txtSource = new TextBox();
             SuspendLayout();
-            // btnExecute
-            btnExecute.Location = new Point(3, 3);
-            btnExecute.Name = "btnExecute";
-            btnExecute.Size = new Size(75, 23);
-            btnExecute.TabIndex = 1;
-            btnExecute.Text = "Execute";
-            btnExecute.UseVisualStyleBackColor = true;
-            btnExecute.Click += new EventHandler(btnExecute_Click);
             // txtSource
             txtSource.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            txtSource.Location = new Point(3, 32);
+            txtSource.Location = new Point(3, 3);
             txtSource.Multiline = true;
             txtSource.Name = "txtSource";
             txtSource.ReadOnly = true;
             txtSource.ScrollBars = ScrollBars.Both;
-            txtSource.Size = new Size(423, 209);
-            txtSource.TabIndex = 2;
+            txtSource.Size = new Size(423, 238);
+            txtSource.TabIndex = 0;
             txtSource.WordWrap = false;
             // SprocSourceView
             AutoScaleDimensions = new SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;
             Controls.Add(txtSource);
-            Controls.Add(btnExecute);
             Name = "SprocSourceView";
             Size = new Size(429, 244);
             ResumeLayout(false);

@@ -49,12 +49,12 @@ namespace DataSpot.Forms
             }
         }
 
-        private void btnOK_Click(object sender, EventArgs e)
+        private void ConnectionDialog_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (txtName.Text.Trim() == "")
+            if (DialogResult == DialogResult.OK && txtName.Text.Trim() == "")
             {
                 MessageBox.Show(this, "Please enter a name for the connection.", "Connection");
-                DialogResult = DialogResult.None;
+                e.Cancel = true;
             }
         }
 
@@ -111,7 +111,6 @@ namespace DataSpot.Forms
             btnOK.Size = new Size(75, 23);
             btnOK.TabIndex = 8;
             btnOK.Text = "OK";
-            btnOK.Click += new EventHandler(btnOK_Click);
             // btnCancel
             btnCancel.DialogResult = DialogResult.Cancel;
             btnCancel.Location = new Point(255, 234);
@@ -131,6 +130,7 @@ namespace DataSpot.Forms
             Name = "ConnectionDialog";
             StartPosition = FormStartPosition.CenterParent;
             Text = "Add Connection";
+            FormClosing += new FormClosingEventHandler(ConnectionDialog_FormClosing);
             ResumeLayout(false);
             PerformLayout();
         }

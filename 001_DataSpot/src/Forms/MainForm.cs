@@ -314,19 +314,28 @@ namespace DataSpot.Forms
       CurrentBrowser.RefreshCurrentView();
     }
 
+    static void OpenPage(string target)
+    {
+      // Mono on Unix finds xdg-open for a page or an address but never runs it, so it is run here.
+      if (Environment.OSVersion.Platform == PlatformID.Unix)
+        Process.Start("xdg-open", target);
+      else
+        Process.Start(target);
+    }
+
     private void miHelpContents_Click(object sender, EventArgs e)
     {
-      Process.Start("DataSpotHelp.htm");
+      OpenPage("DataSpotHelp.htm");
     }
 
     private void miHelpContact_Click(object sender, EventArgs e)
     {
-      Process.Start("http://www.vendor-site.example/contact.html?subject=DataSpot");
+      OpenPage("http://www.vendor-site.example/contact.html?subject=DataSpot");
     }
 
     private void miHelpEvmeVan_Click(object sender, EventArgs e)
     {
-      Process.Start("http://www.vendor-site.example");
+      OpenPage("http://www.vendor-site.example");
     }
 
     private void miHelpCheckUpdates_Click(object sender, EventArgs e)
@@ -343,7 +352,7 @@ namespace DataSpot.Forms
           DialogResult result = MessageBox.Show(this, msg, "New Version Available", MessageBoxButtons.YesNo);
           if (result == DialogResult.Yes)
           {
-            Process.Start("http://www.vendor-site.example/dataspot.html");
+            OpenPage("http://www.vendor-site.example/dataspot.html");
           }
         }
         else
@@ -400,7 +409,7 @@ namespace DataSpot.Forms
           DialogResult result = MessageBox.Show(this, msg, "New Version Available", MessageBoxButtons.YesNoCancel);
           if (result == DialogResult.Yes)
           {
-            Process.Start("http://www.vendor-site.example/Dataspot.html");
+            OpenPage("http://www.vendor-site.example/Dataspot.html");
           }
           else if (result == DialogResult.Cancel)
           {

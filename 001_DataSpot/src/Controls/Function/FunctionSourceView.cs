@@ -27,10 +27,5 @@ namespace DataSpot.Controls.Function
         {
             return Connection.SchemaProxy.GetFunctionDefinition(name);
         }
-
-        protected override void NavigateToExecute(string name)
-        {
-            Browser.NavigateToFunctionExecute(name);
-        }
     }
 }
