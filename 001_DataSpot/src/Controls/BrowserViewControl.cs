@@ -67,6 +67,29 @@ namespace DataSpot.Controls
         }
 
         /// <summary>
+        /// Runs a query with the wait cursor and "Retrieving data..." in the status, then "Ready";
+        /// a failure is shown as a query error.
+        /// </summary>
+        protected void RunQuery(Action query)
+        {
+            Cursor.Current = Cursors.WaitCursor;
+            ShowStatus("Retrieving data...");
+            try
+            {
+                query();
+                ShowStatus("Ready");
+            }
+            catch (Exception ex)
+            {
+                ShowQueryError(ex);
+            }
+            finally
+            {
+                Cursor.Current = Cursors.Default;
+            }
+        }
+
+        /// <summary>
         /// Shows the first table of a query's result and its row count; a result with no table,
         /// such as an UPDATE's, shows no rows.
         /// </summary>

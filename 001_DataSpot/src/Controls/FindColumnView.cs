@@ -33,23 +33,12 @@ namespace DataSpot.Controls
             // With no filter text nothing is queried and the grid keeps its previous rows.
             if (txtFilter.Text != "")
             {
-                Cursor.Current = Cursors.WaitCursor;
-                ShowStatus("Retrieving data...");
-                try
+                RunQuery(delegate
                 {
                     var columns = Connection.SchemaProxy.GetColumns(txtFilter.Text, cbStartsWith.Checked);
                     gvwColumns.DataSource = columns;
                     RowStatusMessage = columns.Count + " columns";
-                    ShowStatus("Ready");
-                }
-                catch (Exception ex)
-                {
-                    ShowQueryError(ex);
-                }
-                finally
-                {
-                    Cursor.Current = Cursors.Default;
-                }
+                });
             }
         }
 

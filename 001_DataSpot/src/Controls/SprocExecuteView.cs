@@ -37,21 +37,10 @@ namespace DataSpot.Controls
 
         public override void RefreshView()
         {
-            Cursor.Current = Cursors.WaitCursor;
-            ShowStatus("Retrieving data...");
-            try
+            RunQuery(delegate
             {
                 gvwParameters.DataSource = GetParameters(SprocName);
-                ShowStatus("Ready");
-            }
-            catch (Exception ex)
-            {
-                ShowQueryError(ex);
-            }
-            finally
-            {
-                Cursor.Current = Cursors.Default;
-            }
+            });
         }
 
         protected virtual List<RoutineParameter> GetParameters(string name)
@@ -66,21 +55,10 @@ namespace DataSpot.Controls
 
         private void btnExecute_Click(object sender, EventArgs e)
         {
-            Cursor.Current = Cursors.WaitCursor;
-            ShowStatus("Retrieving data...");
-            try
+            RunQuery(delegate
             {
                 ShowResult(gvwResults, Execute(SprocName, txtParameters.Text));
-                ShowStatus("Ready");
-            }
-            catch (Exception ex)
-            {
-                ShowQueryError(ex);
-            }
-            finally
-            {
-                Cursor.Current = Cursors.Default;
-            }
+            });
         }
 
         private IContainer components = null;

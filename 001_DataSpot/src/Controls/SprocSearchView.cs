@@ -51,23 +51,12 @@ namespace DataSpot.Controls
 
         private void BindGrid()
         {
-            Cursor.Current = Cursors.WaitCursor;
-            ShowStatus("Retrieving data...");
-            try
+            RunQuery(delegate
             {
                 var routines = SearchRoutines(txtSearch.Text);
                 gvwSprocs.DataSource = routines;
                 RowStatusMessage = routines.Count + CountSuffix;
-                ShowStatus("Ready");
-            }
-            catch (Exception ex)
-            {
-                ShowQueryError(ex);
-            }
-            finally
-            {
-                Cursor.Current = Cursors.Default;
-            }
+            });
         }
 
         private void btnSearch_Click(object sender, EventArgs e)

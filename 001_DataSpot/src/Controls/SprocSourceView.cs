@@ -27,21 +27,10 @@ namespace DataSpot.Controls
 
         public override void RefreshView()
         {
-            Cursor.Current = Cursors.WaitCursor;
-            ShowStatus("Retrieving data...");
-            try
+            RunQuery(delegate
             {
                 txtSource.Text = GetDefinition(SprocName);
-                ShowStatus("Ready");
-            }
-            catch (Exception ex)
-            {
-                ShowQueryError(ex);
-            }
-            finally
-            {
-                Cursor.Current = Cursors.Default;
-            }
+            });
         }
 
         protected virtual string GetDefinition(string name)

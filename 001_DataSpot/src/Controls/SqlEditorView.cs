@@ -37,21 +37,10 @@ namespace DataSpot.Controls
 
         private void btnExecute_Click(object sender, EventArgs e)
         {
-            Cursor.Current = Cursors.WaitCursor;
-            ShowStatus("Retrieving data...");
-            try
+            RunQuery(delegate
             {
                 ShowResult(gvwResults, Connection.GetDataSet(SQLText));
-                ShowStatus("Ready");
-            }
-            catch (Exception ex)
-            {
-                ShowQueryError(ex);
-            }
-            finally
-            {
-                Cursor.Current = Cursors.Default;
-            }
+            });
         }
 
         private IContainer components;

@@ -25,23 +25,12 @@ namespace DataSpot.Controls
 
         public override void RefreshView()
         {
-            Cursor.Current = Cursors.WaitCursor;
-            ShowStatus("Retrieving data...");
-            try
+            RunQuery(delegate
             {
                 var columns = Connection.SchemaProxy.GetTableColumns(TableName);
                 gvwColumns.DataSource = columns;
                 RowStatusMessage = columns.Count + " columns";
-                ShowStatus("Ready");
-            }
-            catch (Exception ex)
-            {
-                ShowQueryError(ex);
-            }
-            finally
-            {
-                Cursor.Current = Cursors.Default;
-            }
+            });
         }
 
         private IContainer components;

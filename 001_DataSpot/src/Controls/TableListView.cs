@@ -49,23 +49,12 @@ namespace DataSpot.Controls
             // previous rows.
             if (txtFilter.Text != "" || _showAll)
             {
-                Cursor.Current = Cursors.WaitCursor;
-                ShowStatus("Retrieving data...");
-                try
+                RunQuery(delegate
                 {
                     var tables = Connection.SchemaProxy.GetTables(txtFilter.Text, cbStartsWith.Checked);
                     gvwTables.DataSource = tables;
                     RowStatusMessage = tables.Count + " tables";
-                    ShowStatus("Ready");
-                }
-                catch (Exception ex)
-                {
-                    ShowQueryError(ex);
-                }
-                finally
-                {
-                    Cursor.Current = Cursors.Default;
-                }
+                });
             }
         }
 

@@ -34,9 +34,7 @@ namespace DataSpot.Controls
 
         public override void RefreshView()
         {
-            Cursor.Current = Cursors.WaitCursor;
-            ShowStatus("Retrieving data...");
-            try
+            RunQuery(delegate
             {
                 _values = Connection.SchemaProxy.GetTableRecord(TableName, PrimaryKey);
                 gvwRecord.DataSource = _values;
@@ -46,16 +44,7 @@ namespace DataSpot.Controls
                 foreach (TableForeignKey fk in Connection.SchemaProxy.GetTableReferences(TableName))
                     cboReferences.Items.Add(fk);
                 cboReferences.SelectedIndex = 0;
-                ShowStatus("Ready");
-            }
-            catch (Exception ex)
-            {
-                ShowQueryError(ex);
-            }
-            finally
-            {
-                Cursor.Current = Cursors.Default;
-            }
+            });
         }
 
         private void cboReferences_SelectedIndexChanged(object sender, EventArgs e)

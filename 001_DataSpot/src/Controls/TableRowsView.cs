@@ -51,9 +51,7 @@ namespace DataSpot.Controls
 
         private void BindGrid()
         {
-            Cursor.Current = Cursors.WaitCursor;
-            ShowStatus("Retrieving data...");
-            try
+            RunQuery(delegate
             {
                 int maxRows;
                 if (!int.TryParse(txtMaxRows.Text, out maxRows))
@@ -75,16 +73,7 @@ namespace DataSpot.Controls
                 }
                 lblFilter.Text = Filters == null ? "" : string.Join(" AND ", Filters.Select(f => f.ColumnName + " " + f.Operator + " " + f.FilterValue));
                 RowStatusMessage = table.Rows.Count + " rows";
-                ShowStatus("Ready");
-            }
-            catch (Exception ex)
-            {
-                ShowQueryError(ex);
-            }
-            finally
-            {
-                Cursor.Current = Cursors.Default;
-            }
+            });
         }
 
         private void btnAddFilter_Click(object sender, EventArgs e)
