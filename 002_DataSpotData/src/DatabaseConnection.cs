@@ -42,7 +42,7 @@ namespace DataSpot.Data
             Stopwatch st = new Stopwatch();
             st.Start();
 
-            var result = ExecuteSql(sql, "Table", sqlParams);
+            var result = ExecuteSql(sql, tableName, sqlParams);
             
             st.Stop();
 

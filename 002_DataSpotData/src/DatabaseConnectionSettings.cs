@@ -66,8 +66,7 @@ namespace DataSpot.Data
         
         private string GetSqlServerConnectionString()
         {
-        	// The builder escapes values holding separators or quotes, unlike the hand-built MySQL
-        	// string.
+        	// The builder escapes values holding separators or quotes.
         	System.Data.SqlClient.SqlConnectionStringBuilder sb = new System.Data.SqlClient.SqlConnectionStringBuilder();
             sb.DataSource = this.Server;
             sb.InitialCatalog = this.Database;
@@ -89,20 +88,20 @@ namespace DataSpot.Data
         }
         
 		/// <summary>
-		/// Values are appended without escaping, so a semicolon or equals sign inside one changes
-		/// how the string is parsed.
+		/// The builder quotes a value holding a semicolon, equals sign or quote, so it reads back
+		/// whole.
 		/// </summary>
 		private string GetMySqlConnectionString()
         {
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            System.Data.Common.DbConnectionStringBuilder sb = new System.Data.Common.DbConnectionStringBuilder();
 
-            sb.Append("server=").Append(Server);
-            sb.Append(";port=").Append(Port);
-            sb.Append(";database=").Append(Database);
-            sb.Append(";user=").Append(UserName);
-            sb.Append(";password=").Append(Password);
+            sb["server"] = Server;
+            sb["port"] = Port;
+            sb["database"] = Database;
+            sb["user"] = UserName;
+            sb["password"] = Password;
             
-            return sb.ToString();
+            return sb.ConnectionString;
         }
     }
 }

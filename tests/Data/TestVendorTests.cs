@@ -7,6 +7,7 @@ using System.Xml.Serialization;
 using DataSpot.Data;
 using DataSpot.Data.Entities;
 using DataSpot.Data.Util;
+using MySql.Data.MySqlClient;
 using Xunit;
 
 namespace DataSpot.Tests.Data
@@ -107,6 +108,9 @@ namespace DataSpot.Tests.Data
                 AuthenticationType = AuthenticationType.UserPassword };
             settings.Vendor = DatabaseVendor.MySql;
             Assert.Equal("server=db;port=3307;database=shop;user=u;password=p", settings.GetConnectionString());
+            settings.Password = "p;w=1";
+            Assert.Equal("p;w=1", new MySqlConnectionStringBuilder(settings.GetConnectionString()).Password);
+            settings.Password = "p";
             settings.Vendor = DatabaseVendor.SqlServer;
             Assert.Equal("Data Source=db;Initial Catalog=shop;User ID=u;Password=p", settings.GetConnectionString());
             settings.AuthenticationType = AuthenticationType.Integrated;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
 using DataSpot.Data;
 using DataSpot.Data.Entities;
@@ -60,6 +61,7 @@ namespace DataSpot.Tests.MySql
             var byColumn = p.GetTableRecord("orders", "amount", "9.25").ToDictionary(c => c.ColumnName);
             Assert.Equal(12, byColumn["id"].Value);
             Assert.True(byColumn["customer_id"].IsForeignKey);
+            Assert.Empty(p.GetTableRecord("visit", "1"));
         }
 
         [Fact]
@@ -111,6 +113,8 @@ namespace DataSpot.Tests.MySql
         {
             var ds = MySqlTestServer.Connect().GetDataSet("SELECT name FROM customer WHERE email IS NULL");
             Assert.Equal("Bob", ds.Tables[0].Rows[0]["name"]);
+            ds = MySqlTestServer.Connect().GetDataSet("SELECT name FROM customer WHERE id = @id", "customer", new SqlParameter("@id", 3));
+            Assert.Equal("Cy", ds.Tables["customer"].Rows[0]["name"]);
         }
     }
 }

@@ -18,6 +18,9 @@ CREATE TABLE orders (
 );
 INSERT INTO customer VALUES (1, 'Ann', 'first', 'ann@example.com'), (2, 'Bob', 'second', NULL), (3, 'Cy', NULL, 'cy@example.com');
 INSERT INTO orders VALUES (10, 1, 5.00), (11, 1, 7.50), (12, 2, 9.25);
+-- A table with no primary key, whose records can't be fetched by key.
+CREATE TABLE visit (customer_id INT NOT NULL, visited DATE NOT NULL);
+INSERT INTO visit VALUES (1, '2026-01-05');
 
 -- Routines belong to the dataspot user, so it can read their bodies from information_schema;
 -- each body holds a marker literal to search for (the client strips comments).

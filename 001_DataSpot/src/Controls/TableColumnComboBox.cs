@@ -21,7 +21,10 @@ namespace DataSpot.Controls
         {
             // The background is filled before the index check, so the edit area is cleared even
             // when nothing is selected.
-            e.Graphics.FillRectangle(new SolidBrush(e.BackColor), e.Bounds);
+            using (SolidBrush brush = new SolidBrush(e.BackColor))
+            {
+                e.Graphics.FillRectangle(brush, e.Bounds);
+            }
             // Index is -1 when the box has no selected item, and there is no item to draw.
             if (e.Index == -1)
             {
@@ -57,6 +60,7 @@ namespace DataSpot.Controls
             // The bold name's measured width sets where the column text starts; NoPadding keeps
             // the measurement tight so there is no gap before the dot.
             int width = TextRenderer.MeasureText(e.Graphics, text1, boldFont, maxSize, flags).Width;
+            boldFont.Dispose();
 
             TextRenderer.DrawText(e.Graphics, text2, Font, new Point(e.Bounds.X + width, e.Bounds.Y), e.ForeColor);
         }

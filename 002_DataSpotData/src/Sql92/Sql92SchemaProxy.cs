@@ -134,6 +134,9 @@ namespace DataSpot.Data.Sql92
 		public List<ColumnValue> GetTableRecord(string tableName, string primaryKey) 
 		{
 			string colName = GetTablePrimaryKeyColumn(tableName);
+			// A table without a primary key has no record to fetch by key.
+			if (colName == "")
+				return new List<ColumnValue>();
 			return GetTableRecord(tableName, colName, primaryKey);
 		}
 
@@ -438,7 +441,7 @@ namespace DataSpot.Data.Sql92
 
         protected List<RoutineParameter> GetRoutineParameters(string schema, string name)
         {
-            string sql = "SELECT parameter_name, data_type FROM information_schema.parameters WHERE specific_name = @name AND specific_schema = @schema ORDER BY ordinal_position ASC";
+            string sql = "SELECT parameter_name, data_type FROM information_schema.parameters WHERE specific_name = @name AND (@schema = '' OR specific_schema = @schema) ORDER BY ordinal_position ASC";
             var ds = Connection.GetDataSet(sql, "Table", new SqlParameter("@name", name ?? ""), new SqlParameter("@schema", schema ?? ""));
 
             var enumRows = from row in ds.Tables[0].AsEnumerable()

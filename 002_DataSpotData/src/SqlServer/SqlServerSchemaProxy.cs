@@ -16,7 +16,7 @@ namespace DataSpot.Data.SqlServer
         protected override string GetRoutineDefinition(string routineType, string schema, string name)
         {
             string sql = "exec sp_helptext @name";
-            var ds = Connection.GetDataSet(sql, "Table", new SqlParameter("@name", name ?? ""));
+            var ds = Connection.GetDataSet(sql, "Table", new SqlParameter("@name", string.IsNullOrEmpty(schema) ? name ?? "" : schema + "." + name));
 
             StringBuilder sb = new StringBuilder();
             foreach(System.Data.DataRow row in ds.Tables[0].Rows)

@@ -122,17 +122,11 @@ namespace DataSpot.Data.Test
             {
                 DataSet testSource = TestDataProvider.TableRows[name];
                 
-                // With no filters the stored DataSet is returned as is, without the maxRows limit
-                // or the sort, and callers share it.
-                if (filters == null || filters.Count == 0)
-                {
-                    return testSource;
-                }
-
                 // The joined filter text goes to DataTable.Select, so it must follow DataColumn
-                // expression syntax.
-                string filterQuery = QueryFilterFactory.ToQueryString(filters);
-                var rows = testSource.Tables[0].Select(filterQuery).AsEnumerable();
+                // expression syntax; no filters select every row. The rows are sorted before
+                // maxRows takes the first of them.
+                string filterQuery = filters == null || filters.Count == 0 ? "" : QueryFilterFactory.ToQueryString(filters);
+                var rows = testSource.Tables[0].Select(filterQuery, sort).AsEnumerable();
 
                 ds = new DataSet();
                 ds.Tables.Add(name);
@@ -144,7 +138,6 @@ namespace DataSpot.Data.Test
                     ds.Tables[0].Columns.Add(new DataColumn(dc.ColumnName, dc.DataType));
                 }
                 
-                // maxRows limits only the filtered path.
                 foreach(DataRow row in rows.Take(maxRows))
                 {
                     // ImportRow copies the row, so the stored test data is not changed by edits to
@@ -162,7 +155,7 @@ namespace DataSpot.Data.Test
 
             if (!string.IsNullOrEmpty(sort))
             {
-                // Sorting sets only the default view; the rows in the table keep their order.
+                // The default view, which a bound grid shows, takes the sort as well.
                 ds.Tables[0].DefaultView.Sort = sort;
             }
 
