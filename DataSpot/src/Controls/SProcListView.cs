@@ -162,7 +162,7 @@ namespace DataSpot.Controls
             GotoSprocSourceView(e.RowIndex);
         }
 
-        private void gvwTables_KeyDown(object sender, KeyEventArgs e)
+        private void gvwSprocs_KeyDown(object sender, KeyEventArgs e)
         {
             if ((e.KeyCode == Keys.Return) && (gvwSprocs.SelectedCells.Count > 0))
             {
@@ -172,8 +172,7 @@ namespace DataSpot.Controls
 
         private void GotoSprocSourceView(int row)
         {
-            string prodName = GetSprocName(row);
-            NavigateToSource(prodName);
+            NavigateToSource(GetSprocName(row));
         }
 
         private string GetSprocName(int row)
@@ -188,7 +187,7 @@ namespace DataSpot.Controls
             return string.IsNullOrEmpty(schema) ? name : schema + "." + name;
         }
 
-        private void gvwTables_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
+        private void gvwSprocs_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
             if (e.Button == MouseButtons.Right && e.ColumnIndex >= 0 && e.RowIndex >= 0)
             {
@@ -212,9 +211,7 @@ namespace DataSpot.Controls
         {
             if (gvwSprocs.SelectedCells.Count > 0)
             {
-                int row = gvwSprocs.SelectedRow;
-                string procName = GetSprocName(row);
-                NavigateToExecute(procName);
+                NavigateToExecute(GetSprocName(gvwSprocs.SelectedRow));
             }
         }
 
@@ -283,8 +280,8 @@ namespace DataSpot.Controls
             gvwSprocs.Size = new Size(420, 183);
             gvwSprocs.TabIndex = 3;
             gvwSprocs.CellDoubleClick += new DataGridViewCellEventHandler(gvwSprocs_CellDoubleClick);
-            gvwSprocs.CellMouseDown += new DataGridViewCellMouseEventHandler(gvwTables_CellMouseDown);
-            gvwSprocs.KeyDown += new KeyEventHandler(gvwTables_KeyDown);
+            gvwSprocs.CellMouseDown += new DataGridViewCellMouseEventHandler(gvwSprocs_CellMouseDown);
+            gvwSprocs.KeyDown += new KeyEventHandler(gvwSprocs_KeyDown);
             // Schema
             Schema.DataPropertyName = "Schema";
             Schema.HeaderText = "Schema";
