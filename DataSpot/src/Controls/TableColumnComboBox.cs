@@ -49,20 +49,20 @@ namespace DataSpot.Controls
 
         private void DrawTableForeignKey(TableForeignKey fk, DrawItemEventArgs e)
         {
-            string text1 = fk.FkTableName;
-            string text2 = "." + fk.FkColumnName;
+            string tableText = fk.FkTableName;
+            string columnText = "." + fk.FkColumnName;
 
             Font boldFont = new Font(Font, FontStyle.Bold);
-            TextRenderer.DrawText(e.Graphics, text1, boldFont, new Point(e.Bounds.X, e.Bounds.Y), e.ForeColor);
+            TextRenderer.DrawText(e.Graphics, tableText, boldFont, new Point(e.Bounds.X, e.Bounds.Y), e.ForeColor);
 
             TextFormatFlags flags = TextFormatFlags.NoPadding;
             Size maxSize = new Size(int.MaxValue, int.MaxValue);
             // The bold name's measured width sets where the column text starts; NoPadding keeps
             // the measurement tight so there is no gap before the dot.
-            int width = TextRenderer.MeasureText(e.Graphics, text1, boldFont, maxSize, flags).Width;
+            int width = TextRenderer.MeasureText(e.Graphics, tableText, boldFont, maxSize, flags).Width;
             boldFont.Dispose();
 
-            TextRenderer.DrawText(e.Graphics, text2, Font, new Point(e.Bounds.X + width, e.Bounds.Y), e.ForeColor);
+            TextRenderer.DrawText(e.Graphics, columnText, Font, new Point(e.Bounds.X + width, e.Bounds.Y), e.ForeColor);
         }
 
     }

@@ -82,10 +82,8 @@ namespace DataSpot.Controls
                 // Sized to the column count when first asked; columns added later would index past
                 // the array until the data source changes.
                 _fkColumns = new bool[Columns.Count];
-                var _list = FKColumnsData;
-
                 for ( int i = 0; i < _fkColumns.Length; i++)
-                    _fkColumns[i] = _list.Any(x => x.FkColumnName == Columns[i].HeaderText);
+                    _fkColumns[i] = FKColumnsData.Any(x => x.FkColumnName == Columns[i].HeaderText);
  
             }
 
@@ -104,8 +102,7 @@ namespace DataSpot.Controls
         {
             var columnName = Columns[idx].HeaderText;
             // Only the first foreign key entry naming this column is used.
-            var colInfo = FKColumnsData.Where(fk => fk.FkColumnName == columnName).FirstOrDefault();
-            return colInfo;
+            return FKColumnsData.Where(fk => fk.FkColumnName == columnName).FirstOrDefault();
         }
     }
 }

@@ -24,9 +24,9 @@ namespace DataSpot.Util
 					//...setup defaults...
 					_instance.ForeignKeyColor=Color.Blue;
 					_instance.PrimaryKeyColor=Color.Green;
-					_instance.NullValueBackgroundColor=new Color?(Color.FromArgb(238,238,238));
-					_instance.NullValueColor=new Color?(Color.Silver);
-					_instance.BinaryValueColor=new Color?(Color.Silver);
+					_instance.NullValueBackgroundColor=Color.FromArgb(238,238,238);
+					_instance.NullValueColor=Color.Silver;
+					_instance.BinaryValueColor=Color.Silver;
 					_instance.MaxColumnWidth=400;  
 					_instance.DefaultMaxRows=100;
 					_instance.DatabaseTimeout=20000;      
