@@ -126,10 +126,17 @@ namespace DataSpot.Tests.Window
             Click(main.MainMenuStrip, "miFileNewTab");
             Click(main.TabBrowsers.ContextMenuStrip, "miNewTab");
             Assert.Equal(3, main.TabBrowsers.TabCount);
+            // Closing the selected tab shows a neighbour's browser, also with the focus in the page.
+            Gui.Find<TreeView>(main.TabBrowsers.SelectedTab, "tvNav").Focus();
             Click(main.TabBrowsers.ContextMenuStrip, "miCloseTab");
             Assert.Equal(2, main.TabBrowsers.TabCount);
             main.TabBrowsers.SelectedIndex = 0;
-            var kept = main.TabBrowsers.SelectedTab;
+            var kept = main.TabBrowsers.TabPages[1];
+            Click(main.MainMenuStrip, "miFileCloseTab");
+            Assert.Same(kept, main.TabBrowsers.SelectedTab);
+            Assert.True(kept.Visible);
+            Click(main.MainMenuStrip, "miFileNewTab");
+            main.TabBrowsers.SelectedIndex = 0;
             Click(main.TabBrowsers.ContextMenuStrip, "miCloseOtherTabs");
             Assert.Equal(new[] { kept }, main.TabBrowsers.TabPages.Cast<TabPage>());
             main.Close();

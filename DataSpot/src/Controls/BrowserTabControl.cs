@@ -18,6 +18,8 @@ namespace DataSpot.Controls
         public void RemoveBrowserTab()
         {
             TabPage page = SelectedTab;
+            // Mono removes the selected page without showing another: select a neighbour first.
+            SelectedIndex = SelectedIndex < TabCount - 1 ? SelectedIndex + 1 : SelectedIndex - 1;
             TabPages.Remove(page);
             page.Dispose();
         }
